@@ -1,0 +1,56 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class RETRY : MonoBehaviour
+{
+	public virtual void Awake()
+	{
+		myTransform = transform;
+		guiTex = guiTexture;
+		normalTex = (Texture2D)guiTex.texture;
+	}
+
+	public virtual void Update()
+	{
+		if (onlyWhenNotPaused && Time.timeScale < 0.5F) return;
+
+		if (Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
+		{
+			var mousePos2D = Input.mousePosition;
+
+			if (mousePos2D.x > myTransform.position.x * Screen.width + guiTex.pixelInset.x)
+				if (mousePos2D.x < myTransform.position.x * Screen.width + (guiTex.pixelInset.x + guiTex.pixelInset.width))
+					if (mousePos2D.y > myTransform.position.y * Screen.height + guiTex.pixelInset.y)
+						if (mousePos2D.y < myTransform.position.y * Screen.height + (guiTex.pixelInset.y + guiTex.pixelInset.height))
+						{
+							//rollover action
+							if (clickTex != null) guiTexture.texture = clickTex;
+
+							if (Input.GetMouseButtonUp(0)) ButtonAction();
+
+							return;
+						}
+
+			//check if reseting from rollover, and set back to normal
+			if (guiTexture.texture != normalTex) guiTexture.texture = normalTex;
+		}
+		else
+		{
+			guiTexture.texture = normalTex;
+		}
+	}
+
+	public virtual void ButtonAction()
+	{
+		if (LoadingDialog != null) LoadingDialog.SetActiveRecursively(true);
+
+		Time.timeScale = 1;
+		StopAllCoroutines();
+		Application.LoadLevel(levelToLoad);
+	}
+
+	public virtual void OnDisable()
+	{
+		guiTexture.texture = normalTex;
+	}
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class pauseMenu : MonoBehaviour
+{
+	public pauseMenu()
+	{
+		onlyWhenNotPaused = true;
+	}
+
+	public virtual void Awake()
+	{
+		myTransform = transform;
+		guiTex = guiTexture;
+		normalTex = (Texture2D)guiTex.texture;
+	}
+
+	public virtual void Update()
+	{
+		if (onlyWhenNotPaused && Time.timeScale < 0.5F) return;
+
+		if (Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
+		{
+			var mousePos2D = Input.mousePosition;
+
+			if (mousePos2D.x > myTransform.position.x * Screen.width + guiTex.pixelInset.x)
+				if (mousePos2D.x < myTransform.position.x * Screen.width + (guiTex.pixelInset.x + guiTex.pixelInset.width))
+					if (mousePos2D.y > myTransform.position.y * Screen.height + guiTex.pixelInset.y)
+						if (mousePos2D.y < myTransform.position.y * Screen.height + (guiTex.pixelInset.y + guiTex.pixelInset.height))
+						{
+							//rollover action
+							if (clickTex != null) guiTexture.texture = clickTex;
+
+							if (Input.GetMouseButtonUp(0))
+							{
+								pauseMenuGUI.SendMessage("OpenPauseMenu");
+								Time.timeScale = 0;
+							}
+
+							return;
+						}
+
+			//check if reseting from rollover, and set back to normal
+			if (guiTexture.texture != normalTex) guiTexture.texture = normalTex;
+		}
+		else
+		{
+			//check if reseting from rollover, and set back to normal
+			if (guiTexture.texture != normalTex) guiTexture.texture = normalTex;
+		}
+	}
+}

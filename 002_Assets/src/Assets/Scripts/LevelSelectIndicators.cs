@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class LevelSelectIndicators : MonoBehaviour {
+	public levelSelectManager manager;
+
+	Texture normalTex;
+	public Texture2D clickTex;
+	public Texture2D onTex;
+	public Texture2D offTex;
+	GUITexture guiTex;
+	GUITexture backTex;
+	Transform myTransform;
+	public int page;
+
+	public bool downOnMe;
+	void Awake(){
+		myTransform = transform;
+		guiTex = guiTexture;
+		normalTex = guiTex.texture;
+	}
+
+	void Update(){
+		if(Input.GetMouseButton(0) || Input.GetMouseButtonUp(0)){
+			Vector2 fingerPos = Input.mousePosition;
+			if(fingerPos.x > (myTransform.position.x*Screen.width+guiTex.pixelInset.x)){
+				if(fingerPos.x < (myTransform.position.x*Screen.width+(guiTex.pixelInset.x+guiTex.pixelInset.width))){
+					if(fingerPos.y > (myTransform.position.y*Screen.height+guiTex.pixelInset.y)){
+						if(fingerPos.y < (myTransform.position.y*Screen.height+(guiTex.pixelInset.y+guiTex.pixelInset.height))){
+							if(clickTex != null && manager.currentPage != page && downOnMe){
+								guiTexture.texture = clickTex;
+							}
+							if(Input.GetMouseButtonUp(0)){
+								ButtonAction();
+							}
+							return;
+						}
+					}
+				}
+			}
+			if(guiTexture.texture != normalTex){
+				guiTexture.texture = normalTex;
+			}
+		}
+	}
+
+	void OnMouseDown(){
+		downOnMe = true;
+	}
+
+	public void turnOn(){
+		normalTex = onTex;
+		guiTexture.texture = normalTex;
+	}
+
+	public void turnOff(){
+		normalTex = offTex;
+		guiTexture.texture = normalTex;
+	}
+
+	void ButtonAction(){
+		if(downOnMe){
+			manager.currentPage = page;
+			manager.ScrollToCurrentPage();
+			guiTexture.texture = normalTex;
+		}
+		downOnMe = false;
+	}
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class ResetHighScoresNo : MonoBehaviour
+{
+	private Texture normalTex = null;
+	public Texture2D clickTex = null ;
+	
+	private GUITexture guiTex = null;
+	private Transform myTransform;
+	
+	#region Monobehaviour
+	void Awake()
+	{
+		myTransform = transform;
+		guiTex = guiTexture;
+		normalTex = guiTex.texture;
+		
+	}
+	
+	void Update ()
+	{
+		if(Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
+		{
+			Vector2 mousePos = Input.mousePosition;
+		
+			if(mousePos.x > myTransform.position.x*Screen.width + guiTex.pixelInset.x)
+			{
+				if(mousePos.x < myTransform.position.x*Screen.width + (guiTex.pixelInset.x + guiTex.pixelInset.width))
+				{
+					if(mousePos.y > myTransform.position.y*Screen.height + guiTex.pixelInset.y)
+					{
+						if(mousePos.y < myTransform.position.y*Screen.height + (guiTex.pixelInset.y + guiTex.pixelInset.height))
+						{					
+							if(clickTex != null)
+							{
+								guiTexture.texture = clickTex;					
+							}
+							if(Input.GetMouseButtonUp(0))
+							{
+								ButtonAction();
+							}
+							return;
+						}
+					}
+				}
+			}
+			if(guiTexture.texture != normalTex)
+			{
+				guiTexture.texture = normalTex;
+			}
+		}
+	}
+	#endregion
+	
+	private void ButtonAction()
+	{
+		transform.parent.gameObject.SetActiveRecursively(false);	
+	}
+}

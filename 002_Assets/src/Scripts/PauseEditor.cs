@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PauseEditor : MonoBehaviour {
+	public bool paused;
+	void Update () {
+		
+	}
+}

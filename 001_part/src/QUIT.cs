@@ -3,6 +3,11 @@ using UnityEngine;
 [System.Serializable]
 public partial class QUIT : MonoBehaviour
 {
+	public Texture2D clickTex;
+	private Texture2D normalTex;
+	private GUITexture guiTex;
+	private Transform myTransform;
+
 	public virtual void Awake()
 	{
 		myTransform = transform;

@@ -3,6 +3,14 @@ using UnityEngine;
 [System.Serializable]
 public partial class RETRY : MonoBehaviour
 {
+	public string levelToLoad;
+	public GameObject LoadingDialog;
+	public bool onlyWhenNotPaused;
+	public Texture2D clickTex;
+	private Texture2D normalTex;
+	private GUITexture guiTex;
+	private Transform myTransform;
+
 	public virtual void Awake()
 	{
 		myTransform = transform;

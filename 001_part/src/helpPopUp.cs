@@ -3,6 +3,14 @@ using UnityEngine;
 [System.Serializable]
 public partial class helpPopUp : MonoBehaviour
 {
+	public GameObject a;
+	public GameObject pauseMenuGUI;
+	public MeshRenderer fade;
+	public Texture2D clickTex;
+	private Texture2D normalTex;
+	private GUITexture guiTex;
+	private Transform myTransform;
+
 	public virtual void Awake()
 	{
 		myTransform = transform;

@@ -3,6 +3,12 @@ using UnityEngine;
 [System.Serializable]
 public partial class helpResumePlay : MonoBehaviour
 {
+	public GameObject helpPopUp;
+	public Texture2D clickTex;
+	private Texture2D normalTex;
+	private GUITexture guiTex;
+	private Transform myTransform;
+
 	public virtual void Awake()
 	{
 		myTransform = transform;

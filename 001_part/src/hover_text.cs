@@ -3,6 +3,10 @@ using UnityEngine;
 [System.Serializable]
 public partial class hover_text : MonoBehaviour
 {
+	public string levelToLoad;
+	public Texture2D hoverTex;
+	public Texture2D normalTex;
+
 	public virtual void OnMouseEnter()
 	{
 		guiTexture.texture = hoverTex;

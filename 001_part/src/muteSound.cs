@@ -3,6 +3,9 @@ using UnityEngine;
 [System.Serializable]
 public partial class muteSound : MonoBehaviour
 {
+	public GameObject muteGUI;
+	public GameObject muteGUI2;
+
 	public virtual void OnMouseDown()
 	{
 		muteGUI.active = false;

@@ -3,6 +3,13 @@ using UnityEngine;
 [System.Serializable]
 public partial class pauseMenu : MonoBehaviour
 {
+	public GameObject pauseMenuGUI;
+	public bool onlyWhenNotPaused;
+	public Texture2D clickTex;
+	private Texture2D normalTex;
+	private GUITexture guiTex;
+	private Transform myTransform;
+
 	public pauseMenu()
 	{
 		onlyWhenNotPaused = true;

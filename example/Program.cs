@@ -23,7 +23,7 @@ public static class Program
 				Console.WriteLine("First visit: the football help shows, time stopped; closing it");
 				Play.CloseHelpIfShown();
 			}
-			Play.Seconds(5);
+			Play.Seconds(6);
 			Console.WriteLine("Throwing, pulled back to " + pull);
 			Play.PlayOut(pull);
 

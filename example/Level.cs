@@ -33,7 +33,8 @@ public static class Level
 	// A GUITexture button at a screen fraction, 80 by 40 pixels around it.
 	public static T Button<T>(string name, Transform parent, float x, float y) where T : Component
 	{
-		GameObject go = Make(name, parent, x, y);
+		GameObject go = Make(name, parent);
+		go.transform.position = new Vector3(x, y, 0);
 		GUITexture tex = Add<GUITexture>(go);
 		tex.texture = new Texture2D(name);
 		tex.pixelInset = new Rect(-40, -20, 80, 40);

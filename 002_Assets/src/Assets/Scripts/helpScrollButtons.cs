@@ -64,6 +64,8 @@ public class helpScrollButtons : MonoBehaviour
 	{
 		if (downOnMe)
 		{
+			manager.currentPage += direction;
+			manager.ScrollToCurrentPage();
 			guiTexture.texture = normalTex;
 		}
 		downOnMe = false;

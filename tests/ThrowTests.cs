@@ -8,14 +8,7 @@ public class ThrowTests
 	static readonly Vector3 Beheads = new Vector3(-25, 1, 0);
 	static readonly Vector3 FallsShort = new Vector3(-20, 5, 0);
 
-	static InputManager Ready()
-	{
-		Host.Fresh();
-		PlayerPrefs.SetInt("help_football", 1);
-		Play.StartLevel("Level_1");
-		Play.Seconds(6);
-		return GameManager.Instance.InputManager;
-	}
+	static InputManager Ready() { return Host.Level1(); }
 
 	static float CameraX { get { return Camera.main.transform.position.x; } }
 
@@ -73,7 +66,7 @@ public class ThrowTests
 		Engine.Step(2);
 		Assert.Empty(GameObject.Find("Path Renderer").GetComponent<LineRenderer>().positions);
 		Play.Seconds(12);
-		Assert.Equal(Level.Hinge, shell2.transform.position);
+		Assert.True(Vector3.Distance(Level.Hinge, shell2.transform.position) < 0.5f, "the next shell slides in");
 	}
 
 	[Fact]

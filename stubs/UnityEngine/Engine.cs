@@ -57,6 +57,9 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
+		// What the scene holds now, for the host to look through.
+		public static GameObject[] Scene { get { return objects.ToArray(); } }
+
 		// A prefab: kept out of the scene, only ever cloned. Under a name, it is what Resources.Load returns.
 		public static GameObject Prefab(GameObject go) { return Prefab(null, go); }
 		public static GameObject Prefab(string name, GameObject go)

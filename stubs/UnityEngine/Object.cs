@@ -17,7 +17,18 @@ namespace UnityEngine
 		static int nextId = 1;
 		internal int id = nextId++;
 		internal bool destroyed;
-		public string name = string.Empty;
+		string objectName = string.Empty;
+
+		// A component's name is its GameObject's.
+		public string name
+		{
+			get { return this is Component c && c.gameObjectValue != null ? c.gameObjectValue.objectName : objectName; }
+			set
+			{
+				if (this is Component c && c.gameObjectValue != null) c.gameObjectValue.objectName = value;
+				else objectName = value;
+			}
+		}
 
 		public int GetInstanceID() { return id; }
 
@@ -100,7 +111,6 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
-			c.name = name;
 			components.Add(c);
 			if (type == typeof(RectTransform) && components[0].GetType() == typeof(Transform))
 			{

@@ -122,7 +122,6 @@ namespace UnityEngine
 			{
 				Component copy = (Component)Activator.CreateInstance(c.GetType());
 				copy.gameObject = to;
-				copy.name = c.name;
 				to.components.Add(copy);
 				map[c] = copy;
 			}

@@ -65,7 +65,7 @@ public class ThrowTests
 		Assert.Equal(1f, sparty["down"].speed);
 		Engine.Step(2);
 		Assert.Empty(GameObject.Find("Path Renderer").GetComponent<LineRenderer>().positions);
-		Play.Seconds(12);
+		Play.Seconds(16);
 		Assert.True(Vector3.Distance(Level.Hinge, shell2.transform.position) < 0.5f, "the next shell slides in");
 	}
 

@@ -105,6 +105,7 @@ namespace UnityEngine
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
+		// The host's way to build: the new script wakes at the start of the next frame, its fields set by then.
 		public T AddComponent<T>() where T : Component { return (T)Add(typeof(T)); }
 
 		internal Component Add(Type type)
@@ -117,7 +118,6 @@ namespace UnityEngine
 				components.RemoveAt(0);
 				components.Insert(0, c);
 			}
-			if (c is MonoBehaviour && !Engine.building && !prefab && activeInHierarchy) Engine.Wake(this);
 			return c;
 		}
 

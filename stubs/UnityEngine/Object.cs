@@ -113,10 +113,22 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
-			if (type == typeof(RectTransform) && components[0].GetType() == typeof(Transform))
+			if (c is RectTransform rect && components[0].GetType() == typeof(Transform))
 			{
+				Transform old = (Transform)components[0];
 				components.RemoveAt(0);
+				components.Remove(c);
 				components.Insert(0, c);
+				rect.localPosition = old.localPosition;
+				rect.localRotation = old.localRotation;
+				rect.localScale = old.localScale;
+				rect.children = old.children;
+				foreach (Transform child in rect.children) child.parentValue = rect;
+				if (old.parentValue != null)
+				{
+					rect.parentValue = old.parentValue;
+					rect.parentValue.children[rect.parentValue.children.IndexOf(old)] = rect;
+				}
 			}
 			return c;
 		}

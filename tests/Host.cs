@@ -7,10 +7,13 @@ using UnityEngine;
 
 public static class Host
 {
+	static string prefsFile;
+
 	public static void Fresh()
 	{
 		Engine.Reset();
-		Engine.PrefsFile = Path.GetTempFileName();
+		if (prefsFile != null) File.Delete(prefsFile);
+		Engine.PrefsFile = prefsFile = Path.GetTempFileName();
 		Analytics.gua.sentHits.Clear();
 		Play.UseServer(null);
 	}

@@ -181,6 +181,8 @@ public class LevelSelectTests
 			levelSelectManager manager = OldSelect();
 			Assert.Equal(1, manager.currentPage);
 			Assert.True(manager.leftArrow.activeSelf && !manager.rightArrow.activeSelf);
+			Play.Click(manager.rightArrow);
+			Assert.Equal(1, manager.currentPage);
 			Assert.Equal("on", manager.indicators[1].guiTexture.texture.name);
 			Assert.Equal(new Vector3(-1, 0, 0), manager.areas[0].transform.localPosition);
 			EnableShields first = manager.areas[0].GetComponent<EnableShields>();

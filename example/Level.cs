@@ -6,8 +6,8 @@ using UnityEngine.UI;
 
 public static class Level
 {
-	public static readonly Vector3 Hinge = new Vector3(-15, 9, 0);
-	public static readonly Vector3 SnowmanBase = new Vector3(5, 1.5f, 0);
+	public static readonly Vector3 Hinge = new Vector3(15, 9, 0);
+	public static readonly Vector3 SnowmanBase = new Vector3(35, 1.5f, 0);
 
 	public static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0)
 	{
@@ -131,9 +131,9 @@ public static class Level
 
 		GameObject zoom = Make("Intro Zoom Position", null, SnowmanBase.x, 5);
 
-		GameObject cam = Make("Main Camera", null, 0, 12);
+		GameObject cam = Make("Main Camera");
 		cam.tag = "MainCamera";
-		cam.transform.localPosition = new Vector3(0, 12, -30);
+		cam.transform.localPosition = new Vector3(Hinge.x + 15, 12, -30);
 		Add<Camera>(cam).orthographicSize = 20;
 		Add<AudioListener>(cam);
 		ParticleTrail trail = Add<ParticleTrail>(cam);

@@ -8,7 +8,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Vector3 pull = new Vector3(-25, 1, 0);
+		Vector3 pull = Level.Hinge + new Vector3(-10, -8, 0);
 		if (args.Length == 2)
 			pull = new Vector3(float.Parse(args[0], CultureInfo.InvariantCulture), float.Parse(args[1], CultureInfo.InvariantCulture), 0);
 

@@ -4,7 +4,7 @@ using Xunit;
 // Job 6: each ball thrown from Level_1's catapult, its ability set off by a click in flight.
 public class BallTests
 {
-	static readonly Vector3 Pull = new Vector3(-25, 1, 0);
+	static readonly Vector3 Pull = Level.Hinge + new Vector3(-10, -8, 0);
 
 	static T Ball<T>(string name) where T : Projectile
 	{
@@ -172,7 +172,7 @@ public class BallTests
 	{
 		InputManager input = Host.Level1();
 		input.projectiles[0].GetComponent<Projectile>().bouncesBeforeDestroying = 2;
-		Play.Throw(new Vector3(-20, 5, 0));
+		Play.Throw(Level.Hinge + new Vector3(-5, -4, 0));
 		Transform thrown = input.Target;
 		Engine.Step(10);
 		Assert.True(Vector3.Dot(thrown.up, -thrown.rigidbody.velocity.normalized) > 0.99f);

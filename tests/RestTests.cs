@@ -47,7 +47,7 @@ public class RestTests
 	{
 		Host.Level1();
 		Rigidbody hat = GameObject.Find("TOP_HAT").rigidbody;
-		Play.Throw(new Vector3(-25, 1, 0));
+		Play.Throw(Level.Hinge + new Vector3(-10, -8, 0));
 		Assert.True(Engine.RunUntil(() => hat.useGravity, 3));
 		float top = hat.transform.position.y;
 		Engine.Step(10);

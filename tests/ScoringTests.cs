@@ -124,7 +124,7 @@ public class ScoringTests
 		head = GameObject.Find("SNOWMAN_HEAD").GetComponent<Head>();
 		Object.DestroyImmediate(head.GetComponent<FixedJoint>());
 		head.joints = new FixedJoint[0];
-		head.transform.position = new Vector3(-5, 2, 0);
+		head.transform.position = Level.Hinge + new Vector3(10, -7, 0);
 		head.rigidbody.velocity = Vector3.down * 5;
 		Engine.Step(30);
 		Assert.True(head.isDestroyed);

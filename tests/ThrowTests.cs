@@ -5,8 +5,8 @@ using Xunit;
 // Jobs 2-5, 7 and 8: a Level_1 played through the example's scene and the player's input.
 public class ThrowTests
 {
-	static readonly Vector3 Beheads = new Vector3(-25, 1, 0);
-	static readonly Vector3 FallsShort = new Vector3(-20, 5, 0);
+	static readonly Vector3 Beheads = Level.Hinge + new Vector3(-10, -8, 0);
+	static readonly Vector3 FallsShort = Level.Hinge + new Vector3(-5, -4, 0);
 
 	static InputManager Ready() { return Host.Level1(); }
 
@@ -19,11 +19,11 @@ public class ThrowTests
 		PlayerPrefs.SetInt("help_football", 1);
 		Play.StartLevel("Level_1");
 		Play.Seconds(2);
-		Assert.True(CameraX > 2, "zooming towards the intro zoom position");
+		Assert.True(CameraX > Level.Hinge.x + 17, "zooming towards the intro zoom position");
 		Assert.Contains("intro", Engine.played);
 		Play.Click(10, 10);
 		Play.Seconds(2);
-		Assert.True(CameraX < -5, "after the click the camera goes back to the catapult");
+		Assert.True(CameraX < Level.Hinge.x + 10, "after the click the camera goes back to the catapult");
 	}
 
 	[Fact]
@@ -53,6 +53,7 @@ public class ThrowTests
 			Engine.Step();
 		}
 		Assert.Equal(Beheads, shell1.transform.position);
+		Assert.True(Vector3.Dot(shell1.transform.up, (Level.Hinge - Beheads).normalized) < -0.99f, "the shell points back along the aim");
 		Assert.Equal(2, GameObject.Find("Path Renderer").GetComponent<LineRenderer>().positions.Length);
 		Assert.True(sparty.IsPlaying("leanBack"));
 		Engine.MouseHeld(false);

@@ -32,8 +32,13 @@ namespace UnityEngine
 		// Everything back to a fresh start, for a new run in the same process.
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray()) go.Kill();
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear();
+			Physics.touching.Clear();
 			coroutines.Clear();
 			pendingDestroy.Clear();
 			scenes.Clear();

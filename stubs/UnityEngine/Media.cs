@@ -32,6 +32,7 @@ namespace UnityEngine
 		}
 
 		internal bool Ends { get { return wrapMode == WrapMode.Default || wrapMode == WrapMode.Once; } }
+		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
 
 	public class Animation : Behaviour
@@ -107,7 +108,7 @@ namespace UnityEngine
 
 		internal override void AfterClone()
 		{
-			states = states.ToDictionary(p => p.Key, p => (AnimationState)p.Value.GetType().GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(p.Value, null));
+			states = states.ToDictionary(p => p.Key, p => p.Value.Copy());
 			queue = new List<string>(queue);
 		}
 	}

@@ -162,23 +162,19 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		static IEnumerable<MonoBehaviour> Running()
-		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in objects.ToArray())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components) if (c is MonoBehaviour mb && mb.enabled && mb.awoken) list.Add(mb);
-			return list;
-		}
+		static IEnumerable<MonoBehaviour> Running() { return Live<MonoBehaviour>().Where(mb => mb.awoken).ToList(); }
 
-		internal static List<T> Live<T>() where T : Behaviour
+		// The components of type T on active objects.
+		internal static List<T> Active<T>() where T : Component
 		{
 			List<T> list = new List<T>();
 			foreach (GameObject go in objects.ToArray())
 				if (go.activeInHierarchy)
-					foreach (Component c in go.components) if (c is T t && t.enabled) list.Add(t);
+					foreach (Component c in go.components) if (c is T t) list.Add(t);
 			return list;
 		}
+
+		internal static List<T> Live<T>() where T : Behaviour { return Active<T>().Where(t => t.enabled).ToList(); }
 
 		static void Call(string message)
 		{

@@ -166,20 +166,11 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		static List<T> Active<T>() where T : Component
-		{
-			List<T> list = new List<T>();
-			foreach (GameObject go in Engine.objects.ToArray())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components) if (c is T t) list.Add(t);
-			return list;
-		}
-
 		static bool Held(Rigidbody body) { return body.GetComponent<FixedJoint>() != null; }
 
 		internal static void Step(float dt)
 		{
-			foreach (Rigidbody body in Active<Rigidbody>())
+			foreach (Rigidbody body in Engine.Active<Rigidbody>())
 			{
 				if (body.sleeping || body.isKinematic) continue;
 				if (Held(body))
@@ -193,7 +184,7 @@ namespace UnityEngine
 				if (spin.sqrMagnitude > 0) body.transform.rotation = Quaternion.Euler(spin) * body.transform.rotation;
 			}
 
-			List<Collider> colliders = Active<Collider>().Where(c => c.enabled).ToList();
+			List<Collider> colliders = Engine.Active<Collider>().Where(c => c.enabled).ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
@@ -256,7 +247,7 @@ namespace UnityEngine
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
 		{
-			return Active<Collider>().Where(c => c.enabled && (c.Closest(position) - position).magnitude <= radius).ToArray();
+			return Engine.Active<Collider>().Where(c => c.enabled && (c.Closest(position) - position).magnitude <= radius).ToArray();
 		}
 	}
 }

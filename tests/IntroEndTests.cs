@@ -93,7 +93,7 @@ public class IntroEndTests
 		zone.tag = "AudioTrigger";
 		Level.Add<BoxCollider>(zone).isTrigger = true;
 		GameObject walker = Level.Make("Walker");
-		Level.Body(walker, 1, true, 0.5f).useGravity = false;
+		Level.Body(walker, 1, true, 0.5f).isKinematic = true;
 		AudioSource audio = Level.Add<AudioSource>(walker);
 		audio.enabled = false;
 		IntroAudio steps = Level.Add<IntroAudio>(walker);
@@ -101,13 +101,14 @@ public class IntroEndTests
 		Engine.Step();
 		steps.FootStep();
 		Assert.Empty(Engine.played);
-		walker.rigidbody.velocity = Vector3.right * 5;
-		Play.Seconds(1);
+		walker.transform.position = zone.transform.position;
+		Engine.Step();
 		Assert.True(audio.enabled);
 		steps.FootStep();
 		Assert.Equal(new[] { "step" }, Engine.played);
 		Assert.InRange(audio.pitch, 0.85f, 1.25f);
-		Play.Seconds(1);
+		walker.transform.position = Vector3.right * 10;
+		Engine.Step();
 		Assert.False(audio.enabled);
 	}
 

@@ -6,7 +6,7 @@ using Xunit;
 public class ThrowTests
 {
 	static readonly Vector3 Beheads = Level.Hinge + new Vector3(-10, -8, 0);
-	static readonly Vector3 FallsShort = Level.Hinge + new Vector3(-5, -4, 0);
+	static readonly Vector3 KnocksTheSnowman = Level.Hinge + new Vector3(-9, -6, 0);
 
 	static InputManager Ready() { return Host.Level1(); }
 
@@ -188,9 +188,11 @@ public class ThrowTests
 			Ready();
 			Play.UseServer(server);
 			PlayerPrefs.SetInt("Level_1", 20000);
-			Play.PlayOut(FallsShort);
+			Play.PlayOut(KnocksTheSnowman);
 			UIManager ui = Play.Ui;
 			Assert.True(Play.Lost);
+			Assert.Contains("snowman hit", Engine.played);
+			Assert.All(Engine.Scene.Where(go => go.GetComponent<Rigidbody>() != null), go => Assert.True(go.transform.position.y > 0, go.name + " sank"));
 			Assert.False(Play.Won);
 			Assert.Equal("20000", ui.failHighScoreText.text);
 			Assert.Equal(2, Play.Shown(ui.loseShield1, ui.loseShield2, ui.loseShield3));

@@ -194,12 +194,18 @@ namespace UnityEngine
 					if (a.rigidbody == null && b.rigidbody == null) continue;
 					if (!a.Overlaps(b)) continue;
 					now.Add((a, b));
-					if (touching.Contains((a, b)) || !Moving(a) && !Moving(b)) continue;
 					if (a.isTrigger || b.isTrigger)
 					{
+						if (touching.Contains((a, b))) continue;
 						a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
 						b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
 					}
+					else if (touching.Contains((a, b)))
+					{
+						Rest(a, b);
+						Rest(b, a);
+					}
+					else if (!Moving(a) && !Moving(b)) continue;
 					else if (Speed(a) >= Speed(b)) Hit(a, b);
 					else Hit(b, a);
 				}
@@ -215,6 +221,22 @@ namespace UnityEngine
 		static bool Moving(Collider c) { return c.rigidbody != null && !c.rigidbody.sleeping && c.rigidbody.velocityValue.sqrMagnitude > 0; }
 		static float Speed(Collider c) { return c.rigidbody == null ? 0 : c.rigidbody.velocityValue.sqrMagnitude; }
 
+		static bool Static(Collider c) { return c.rigidbody == null || c.rigidbody.isKinematic || Held(c.rigidbody); }
+
+		// A body that already touches a static collider stops and rests there when it moves further into it.
+		static void Rest(Collider a, Collider b)
+		{
+			if (!Moving(a) || !Static(b) || Vector3.Dot(a.rigidbody.velocityValue, b.Closest(a.WorldCenter) - a.WorldCenter) <= 0) return;
+			Stop(a.rigidbody);
+		}
+
+		static void Stop(Rigidbody body)
+		{
+			body.velocityValue = Vector3.zero;
+			body.angularVelocity = Vector3.zero;
+			body.sleeping = true;
+		}
+
 		// The moving collider a runs into b.
 		static void Hit(Collider a, Collider b)
 		{
@@ -229,12 +251,7 @@ namespace UnityEngine
 				b.gameObject.SendMessage("OnJointBreak", joint.breakForce, SendMessageOptions.DontRequireReceiver);
 				joint = rb.GetComponent<FixedJoint>();
 			}
-			if (rb == null || rb.isKinematic || joint != null)
-			{
-				ra.velocityValue = Vector3.zero;
-				ra.angularVelocity = Vector3.zero;
-				ra.sleeping = true;
-			}
+			if (rb == null || rb.isKinematic || joint != null) Stop(ra);
 			else
 			{
 				rb.velocity = rb.velocityValue + relative * (ra.mass / rb.mass);

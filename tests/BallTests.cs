@@ -143,7 +143,7 @@ public class BallTests
 		Basketball ball = Ball<Basketball>("Basketball");
 		ball.maxLifetime = 1;
 		Transform thrown = Throw(ball, 1.5f);
-		Assert.NotNull(thrown.gameObject);
+		Assert.False(thrown == null);
 		Assert.True(Engine.RunUntil(() => thrown == null, 4));
 		Assert.Contains("Basketball poof", Engine.played);
 	}
@@ -191,7 +191,7 @@ public class BallTests
 		BaseballChild child = Ball<BaseballChild>("Child");
 		child.maxLifetime = 0.5f;
 		Transform thrown = Throw(child, 0.3f);
-		Assert.NotNull(thrown.gameObject);
+		Assert.False(thrown == null);
 		Play.Seconds(0.4f);
 		Assert.True(thrown == null);
 		Assert.True(Host.Count("Child Poof(Clone)") > 0);

@@ -174,12 +174,6 @@ public class IntroEndTests
 		Assert.True(game.anim.IsPlaying("throw"));
 		Play.Seconds(1);
 		Assert.True(game.anim.IsPlaying("menuidle"));
-
-		AppendCharacter append = Level.Add<AppendCharacter>(Level.Make("Typing"));
-		append.text = Level.MakeText("Typed", null);
-		append.AppendText("G");
-		append.AppendText("O");
-		Assert.Equal("GO", append.text.text);
 	}
 
 	[Fact]

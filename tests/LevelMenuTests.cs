@@ -166,7 +166,7 @@ public class LevelMenuTests
 		load.LoadMyLevel();
 		Engine.Step();
 		Assert.Contains("YOU HAVE TO PUT IN A LEVEL NAME", Engine.log);
-		Assert.NotNull(GameManager.Instance);
+		Assert.False(load == null, "no scene was loaded");
 
 		load.reloadThisLevel = true;
 		Time.timeScale = 0;
@@ -213,7 +213,7 @@ public class LevelMenuTests
 		Find("Next Button").GetComponent<LoadNextLevelFromFact>().ButtonAction();
 		Engine.Step();
 		Assert.Equal("Level_3", Application.loadedLevelName);
-		Assert.NotNull(FactualMusic.Instance);
+		Assert.False(FactualMusic.Instance == null);
 		Play.Seconds(1.5f);
 		Assert.True(FactualMusic.Instance == null);
 

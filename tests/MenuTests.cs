@@ -67,19 +67,28 @@ public class MenuTests
 		Assert.True(menu.statsObj.activeSelf);
 		menu.PressNo();
 		Assert.False(menu.statsObj.activeSelf);
-		Analytics.gua.sendEventHit("Level Lost", "Level_1", null, -1);
+		LoseLevel1();
 		Assert.Empty(Analytics.gua.sentHits);
-		menu.PressYes();
-		Analytics.gua.sendEventHit("Level Lost", "Level_1", null, -1);
-		Assert.Single(Analytics.gua.sentHits);
 
 		Engine.platform = RuntimePlatform.OSXPlayer;
 		NewPopupMenu desktop = Level.Add<NewPopupMenu>(Level.Make("Popup"));
 		desktop.quitButton = Level.Make("Quit");
+		desktop.statsObj = Level.Hidden("Statistics", null);
 		Engine.Step();
 		Assert.True(desktop.quitButton.activeSelf);
 		Level.Add<QuitApplication>(desktop.quitButton).ButtonAction();
 		Assert.True(Engine.quitRequested);
+		desktop.PressYes();
+		LoseLevel1();
+		Assert.Equal(new[] { "Level Lost|Level_1||-1" }, Analytics.gua.sentHits);
+	}
+
+	static void LoseLevel1()
+	{
+		PlayerPrefs.SetInt("help_football", 1);
+		Play.StartLevel("Level_1");
+		GameManager.Instance.GameEnded = true;
+		Play.Seconds(4.5f);
 	}
 
 	[Fact]

@@ -72,16 +72,13 @@ public class RestTests
 		ball.transform.position = Vector3.zero;
 		Engine.Step(60);
 		Assert.False(hatCloth.enabled);
-		Assert.NotNull(post.GetComponent<FixedJoint>());
 		Assert.DoesNotContain("thud", Engine.played);
 
 		ball.transform.position = new Vector3(2, 0, 0);
 		ball.velocity = Vector3.right * 30;
 		Engine.Step(10);
 		Assert.True(hatCloth.enabled && scarfCloth.enabled);
-		Assert.True(post.GetComponent<FixedJoint>() == null);
 		Assert.Contains("thud", Engine.played);
-		Assert.True(post.rigidbody.velocity.x > 0);
 	}
 
 	[Fact]

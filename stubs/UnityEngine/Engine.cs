@@ -356,7 +356,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Space, Escape, Return, LeftArrow, RightArrow }
+	public enum KeyCode { Space }
 
 	public static class Input
 	{
@@ -371,7 +371,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return held[button]; }
 		public static bool GetMouseButtonDown(int button) { return held[button] && !wasHeld[button]; }
 		public static bool GetMouseButtonUp(int button) { return !held[button] && wasHeld[button]; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
 		public static bool GetButton(string button) { return buttons.TryGetValue(button, out bool b) && b; }
 
@@ -411,8 +410,8 @@ namespace UnityEngine
 		public static int height = 768;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, IPhonePlayer, Android }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -473,17 +472,11 @@ namespace UnityEngine
 			Values[key] = value;
 			Write();
 		}
-		public static void DeleteKey(string key)
-		{
-			Values.Remove(key);
-			Write();
-		}
 		public static void DeleteAll()
 		{
 			Values.Clear();
 			Write();
 		}
-		public static void Save() { Write(); }
 	}
 
 	public class Camera : Behaviour

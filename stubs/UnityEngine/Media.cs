@@ -9,17 +9,15 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum AnimationBlendMode { Blend, Additive }
 
 	public class AnimationState
 	{
-		public string name;
 		public float length;
 		public float time;
 		public float speed = 1;
-		public float weight;
 		public int layer;
 		public bool enabled;
 		public WrapMode wrapMode;
@@ -43,7 +41,7 @@ namespace UnityEngine
 		// The host's side: a clip of this length, as the imported model would have it.
 		public AnimationState AddClip(string name, float length)
 		{
-			return states[name] = new AnimationState { name = name, length = length };
+			return states[name] = new AnimationState { length = length };
 		}
 
 		public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
@@ -60,7 +58,6 @@ namespace UnityEngine
 				if (other != s && (mode == PlayMode.StopAll || other.layer == s.layer)) Stop(other);
 			if (!s.enabled) s.time = s.speed < 0 ? s.length : 0;
 			s.enabled = true;
-			s.weight = 1;
 			return true;
 		}
 
@@ -75,7 +72,6 @@ namespace UnityEngine
 			AnimationState s = this[name];
 			if (s == null) return;
 			s.enabled = true;
-			s.weight = 1;
 		}
 
 		public void Stop()
@@ -148,8 +144,6 @@ namespace UnityEngine
 			Engine.played.Add(clip.name);
 		}
 
-		public void Stop() { playing = false; }
-
 		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1); }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale)
 		{
@@ -199,13 +193,11 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Vector2 mainTextureOffset;
-		public Texture mainTexture;
 	}
 
 	public class Renderer : Behaviour
 	{
 		public Material[] materials = { new Material() };
-		public Material material { get { return materials[0]; } set { materials[0] = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse, VelocityChange }
 
 	public class Rigidbody : Component
 	{
@@ -56,7 +56,6 @@ namespace UnityEngine
 			switch (mode)
 			{
 				case ForceMode.Force: return f * Time.fixedDeltaTime / mass;
-				case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
 				case ForceMode.Impulse: return f / mass;
 				default: return f;
 			}
@@ -77,9 +76,8 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Vector3 center;
 
-		internal Vector3 WorldCenter { get { return transform.position + transform.rotation * Vector3.Scale(Scale, center); } }
+		internal Vector3 WorldCenter { get { return transform.position; } }
 		internal Vector3 Scale
 		{
 			get
@@ -137,7 +135,6 @@ namespace UnityEngine
 	{
 		public Rigidbody connectedBody;
 		public float breakForce = float.PositiveInfinity;
-		public float breakTorque = float.PositiveInfinity;
 	}
 
 	public class FixedJoint : Joint { }
@@ -147,14 +144,11 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point;
-		public Vector3 normal;
 	}
 
 	public class Collision
 	{
 		public Collider collider;
-		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity;
 		public Vector3 impactForceSum;
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
@@ -257,9 +251,9 @@ namespace UnityEngine
 				rb.velocity = rb.velocityValue + relative * (ra.mass / rb.mass);
 				ra.velocityValue = Vector3.zero;
 			}
-			ContactPoint[] contacts = { new ContactPoint { point = point, normal = (a.WorldCenter - point).normalized } };
-			a.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = b, rigidbody = rb, relativeVelocity = relative, impactForceSum = impact, contacts = contacts }, SendMessageOptions.DontRequireReceiver);
-			b.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = a, rigidbody = ra, relativeVelocity = -relative, impactForceSum = impact, contacts = contacts }, SendMessageOptions.DontRequireReceiver);
+			ContactPoint[] contacts = { new ContactPoint { point = point } };
+			a.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = b, impactForceSum = impact, contacts = contacts }, SendMessageOptions.DontRequireReceiver);
+			b.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = a, impactForceSum = impact, contacts = contacts }, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)

@@ -7,9 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentValue;
 		internal List<Transform> children = new List<Transform>();
@@ -19,10 +17,7 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentValue; } set { SetParent(value, true); } }
 		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
-		public int childCount { get { return children.Count; } }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			Vector3 p = position;

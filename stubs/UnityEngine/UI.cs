@@ -12,12 +12,7 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 	}
 
-	public struct SpriteState
-	{
-		public Sprite highlightedSprite;
-		public Sprite pressedSprite;
-		public Sprite disabledSprite;
-	}
+	public struct SpriteState { }
 
 	public class Button : Behaviour
 	{

@@ -243,9 +243,8 @@ namespace UnityEngine
 			{
 				Object.DestroyImmediate(joint);
 				b.gameObject.SendMessage("OnJointBreak", joint.breakForce, SendMessageOptions.DontRequireReceiver);
-				joint = rb.GetComponent<FixedJoint>();
 			}
-			if (rb == null || rb.isKinematic || joint != null) Stop(ra);
+			if (Static(b)) Stop(ra);
 			else
 			{
 				rb.velocity = rb.velocityValue + relative * (ra.mass / rb.mass);

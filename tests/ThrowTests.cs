@@ -71,6 +71,25 @@ public class ThrowTests
 	}
 
 	[Fact]
+	public void SpartyWalksBackwardThenForwardToHisPlaceBehindTheCatapult()
+	{
+		Ready();
+		Transform sparty = GameObject.Find("Sparty").transform;
+		AnimationState walk = GameObject.Find("Sparty Model").GetComponent<Animation>()["walk-in"];
+		sparty.position = new Vector3(Level.Hinge.x + 1, 0, 0);
+		Engine.Step(5);
+		Assert.True(walk.enabled && walk.speed < 0, "walking backward");
+		sparty.position = new Vector3(Level.Hinge.x - 8, 0, 0);
+		Engine.Step();
+		Assert.True(walk.enabled && walk.speed > 0, "walking forward");
+		sparty.position = new Vector3(Level.Hinge.x + 1, 0, 0);
+		Engine.Step();
+		Assert.True(walk.enabled && walk.speed < 0, "backward again");
+		Play.Seconds(4);
+		Assert.False(walk.enabled);
+	}
+
+	[Fact]
 	public void APullTooShortPutsTheShellBack()
 	{
 		InputManager input = Ready();

@@ -175,7 +175,7 @@ public class AnimationManager : MonoBehaviour
 	
 	public void PlayWalk()
 	{
-		if(mAnimations.IsPlaying("walk-in") == false)
+		if(mAnimations.IsPlaying("walk-in") == false || mAnimations["walk-in"].speed < 0)
 		{
 			Debug.Log("Play walk in");
 			
@@ -183,6 +183,7 @@ public class AnimationManager : MonoBehaviour
 			mAnimations["down"].enabled = false;
 			mAnimations["arms"].enabled = false;
 			
+			mAnimations["walk-in"].speed = 1.0f;
 			mAnimations["walk-in"].wrapMode = WrapMode.Loop;
 			mAnimations.CrossFade("walk-in", 0.3f, PlayMode.StopAll);
 		}
@@ -205,7 +206,7 @@ public class AnimationManager : MonoBehaviour
 	
 	public void PlayWalkBackward()
 	{
-		if(mAnimations.IsPlaying("walk-in") == false)
+		if(mAnimations.IsPlaying("walk-in") == false || mAnimations["walk-in"].speed > 0)
 		{
 			mAnimations["walk-in"].speed = -1.0f;
 			mAnimations.CrossFade("walk-in", 0.3f, PlayMode.StopAll);

@@ -45,6 +45,12 @@ public class MenuTests
 		Assert.Same(music, MenuMusic.Instance.audio);
 		Assert.Equal(0.8f, music.volume);
 		Assert.True(music.isPlaying);
+		Application.LoadLevel("Main_Menu");
+		Engine.Step();
+		Play.Seconds(1.5f);
+		Assert.Same(music, MenuMusic.Instance.audio);
+		Assert.True(music.isPlaying && music.volume == 0.8f, "the menu keeps its music");
+		Assert.Single(Engine.played, "menu music");
 		Application.LoadLevel("Level_1");
 		Engine.Step();
 		Play.Seconds(0.5f);

@@ -13,6 +13,7 @@ public class MenuMusic : MonoBehaviour {
     void Start() {
         if (Instance != null) {
             Destroy(gameObject);
+            return;
         } else {
             Instance = this;
         }
@@ -27,7 +28,7 @@ public class MenuMusic : MonoBehaviour {
     }
 
 	void OnLevelWasLoaded () {
-		if (Application.loadedLevelName != "Level_Select") {
+		if (Application.loadedLevelName != "Level_Select" && Application.loadedLevelName != "Main_Menu") {
 			StartCoroutine("FadeOut");
 		}
 	}

@@ -419,7 +419,7 @@ public class GameManager : MonoBehaviour
 				{
 					Debug.Log("www error "+www.error);
 				}
-				else
+				else if (www.text.Split("\t"[0]).Length >= 3)
 				{
 					string[] values = www.text.Split("\t"[0]);
 					if (!PlayerPrefs.HasKey("did"))

@@ -17,6 +17,7 @@ public class FactualMusic : MonoBehaviour {
 
 		if(Instance !=null){
     		Destroy(gameObject);
+    		return;
 		}
 		else{
 			Instance = this;

@@ -120,13 +120,13 @@ public class NewLevelSelectManager : MonoBehaviour {
 			else {
 				string[] scores = www.text.Split ('\n');
 				for (var i = 0; i < levelNames.Count; i++){
-					string[] values = scores[i].Split('\t');
+					string[] values = (i < scores.Length ? scores[i] : "Not available").Split('\t');
 					LevelController lc = levelObjs[i].GetComponent<LevelController>();	
 					if(PlayerPrefs.GetInt(levelNames[i]) == 0) {
 						lc.SetTopScore(values[0], "Not Ranked");
 					}
 					else {
-						lc.SetTopScore(values[0], values[1]);
+						lc.SetTopScore(values[0], values.Length > 1 ? values[1] : "Not available");
 					}
 
 				}

@@ -172,13 +172,13 @@ public class levelSelectManager : MonoBehaviour
 				string[] scores = www.text.Split('\n');
 				for (int i=0; i<levels.Length; i++)
 				{
-					string[] values = scores[i].Split('\t');
+					string[] values = (i < scores.Length ? scores[i] : "Not available").Split('\t');
 					if (PlayerPrefs.GetInt(levels[i]) == 0)
 					{
 						SetTopHighScore(areas[i],values[0],"Not Ranked");
 					}
 					else
-					SetTopHighScore(areas[i],values[0],values[1]);
+					SetTopHighScore(areas[i],values[0],values.Length > 1 ? values[1] : "Not available");
 				}
 				isRetrieved = true;
 			}

@@ -40,6 +40,9 @@ public class LevelSelectIndicators : MonoBehaviour {
 			if(guiTexture.texture != normalTex){
 				guiTexture.texture = normalTex;
 			}
+			if(Input.GetMouseButtonUp(0)){
+				downOnMe = false;
+			}
 		}
 	}
 

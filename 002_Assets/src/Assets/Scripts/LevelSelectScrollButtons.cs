@@ -38,6 +38,9 @@ public class LevelSelectScrollButtons : MonoBehaviour {
 			if(guiTexture.texture != normalTex){
 				guiTexture.texture = normalTex;
 			}
+			if(Input.GetMouseButtonUp(0)){
+				downOnMe = false;
+			}
 		}
 	}
 	

@@ -52,6 +52,10 @@ public class helpScrollButtons : MonoBehaviour
 			{
 				guiTexture.texture = normalTex;
 			}
+			if (Input.GetMouseButtonUp(0))
+			{
+				downOnMe = false;
+			}
 		}
 	}
 	

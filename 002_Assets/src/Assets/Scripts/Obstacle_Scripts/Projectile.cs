@@ -47,6 +47,7 @@ public class Projectile : MonoBehaviour
 		{
 			AudioSource.PlayClipAtPoint(destroySound, transform.position, destroyVol);
 		}		
+		enabled = false;
 		Destroy(gameObject, 0.1f);
 	}
 

@@ -43,6 +43,7 @@ public class IntroAudio : MonoBehaviour
             randPitch = Random.Range(-randPitchRange, randPitchRange); 
             audio.pitch = 1.0f + (Mathf.Pow(randPitch, 2) + 0.5f * randPitch);
 
+            rand = Random.Range(0, footsteps.Length);
             audio.PlayOneShot (footsteps[rand], footVol);
         }
     }

@@ -34,7 +34,7 @@ public class Baseball : Projectile
 			Vector3 velocity = mRigidbody.velocity;
 			float speed      = velocity.magnitude;
 			
-			float angle      = Mathf.Asin(velocity.y/speed);
+			float angle      = Mathf.Atan2(velocity.y, velocity.x);
 			
 			// Find the normal to the right
 			angle -= (float) Mathf.PI/4;

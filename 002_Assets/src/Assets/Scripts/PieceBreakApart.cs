@@ -65,7 +65,7 @@ public class PieceBreakApart : MonoBehaviour
 				#region MobileFX
 				if(mobileExplosionPrefab != null)
 				{
-					Instantiate (explosionPrefab, transform.position, transform.rotation);
+					Instantiate (mobileExplosionPrefab, transform.position, transform.rotation);
 				}
 				else
 				{
@@ -105,7 +105,7 @@ public class PieceBreakApart : MonoBehaviour
 				#region MobileFX
 				if(mobileExplosionPrefab != null)
 				{
-					Instantiate (explosionPrefab, transform.position, transform.rotation);
+					Instantiate (mobileExplosionPrefab, transform.position, transform.rotation);
 				}
 				else
 				{

@@ -49,10 +49,10 @@ public class LevelMenuTests
 		pause.StartPause();
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(pause.mask.activeSelf);
-		Engine.Step(60);
+		Engine.Step(61);
 		Assert.Equal(pause.newV, pause.menu.anchoredPosition);
 		pause.EndPause();
-		Engine.Step(60);
+		Engine.Step(61);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(pause.mask.activeSelf);
 		Assert.Equal(pause.origV, pause.menu.anchoredPosition);
@@ -63,7 +63,7 @@ public class LevelMenuTests
 		pause.menu = Level.Add<RectTransform>(Level.Make("Menu Panel"));
 		Engine.Step();
 		pause.StartPause();
-		Engine.Step(60);
+		Engine.Step(61);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(pause.newV, pause.menu.anchoredPosition);
 	}

@@ -337,6 +337,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale = 1;
@@ -344,6 +345,7 @@ namespace UnityEngine
 
 		internal static void Advance(float frame)
 		{
+			unscaledDeltaTime = frame;
 			deltaTime = frame * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += frame;
@@ -351,7 +353,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			deltaTime = time = realtimeSinceStartup = 0;
+			deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0;
 			timeScale = 1;
 		}
 	}

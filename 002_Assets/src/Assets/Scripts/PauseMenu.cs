@@ -32,10 +32,10 @@ public class PauseMenu : MonoBehaviour {
 
 	void Update() {
 		if(opening) {
-			lerpTimer = Mathf.Clamp01(lerpTimer + Time.fixedDeltaTime/lerpTime);
+			lerpTimer = Mathf.Clamp01(lerpTimer + Time.unscaledDeltaTime/lerpTime);
 			menu.anchoredPosition = Vector2.Lerp(origV, newV, lerpTimer);
 		} else if (closing) {
-			lerpTimer = Mathf.Clamp01(lerpTimer + Time.fixedDeltaTime/lerpTime);
+			lerpTimer = Mathf.Clamp01(lerpTimer + Time.unscaledDeltaTime/lerpTime);
 			menu.anchoredPosition = Vector2.Lerp(newV, origV, lerpTimer);
 		}
 		if(lerpTimer == 1) {

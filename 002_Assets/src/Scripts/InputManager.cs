@@ -233,6 +233,12 @@ public class InputManager : MonoBehaviour
     {
         if (Time.timeScale > 0.5f)
         {
+            if (mSkipFrame)
+            {
+                mSkipFrame = false;
+                return;
+            }
+
             if( !introSoundPlayed )
             {
                 if( PlayerPrefs.GetInt("ReloadingLevel") == 0 )

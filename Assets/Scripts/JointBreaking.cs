@@ -13,10 +13,10 @@ public class JointBreaking : MonoBehaviour
 	}
 	void OnJointBreak( float breakForce ) 
 	{
-		GameObject fencer = GameObject.Find( "HAT" );
-		GameObject fencer2 = GameObject.Find( "SCARF" );
+		GameObject hat = GameObject.Find( "HAT" );
+		GameObject scarf = GameObject.Find( "SCARF" );
 		
-		fencer.GetComponent<InteractiveCloth>().enabled = true;
-		fencer2.GetComponent<InteractiveCloth>().enabled = true;
+		hat.GetComponent<InteractiveCloth>().enabled = true;
+		scarf.GetComponent<InteractiveCloth>().enabled = true;
 	}
 }

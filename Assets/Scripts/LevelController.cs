@@ -43,21 +43,21 @@ public class LevelController : MonoBehaviour {
 	}
 
 	void SetHighScore(int newScore){
-		int superbPercentage = newScore/10000;
+		int shields = newScore/10000;
 
-		if(superbPercentage >= 1){
+		if(shields >= 1){
 			shield1.SetActive(true);
 		}else{
 			shield1.SetActive(false);
 		}
 		
-		if(superbPercentage >= 2){
+		if(shields >= 2){
 			shield2.SetActive(true);
 		}else{
 			shield2.SetActive(false);
 		}
 		
-		if(superbPercentage >= 3){
+		if(shields >= 3){
 			shield3.SetActive(true);
 		}else{
 			shield3.SetActive(false);

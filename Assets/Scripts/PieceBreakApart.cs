@@ -43,16 +43,16 @@ public class PieceBreakApart : MonoBehaviour
 	void OnCollisionEnter (Collision collision)
 	{
 		mForceReceived = collision.impactForceSum.magnitude;
-		string tag = collision.collider.gameObject.name;
+		string name = collision.collider.gameObject.name;
 		//if it hits the head it breaks
-		if((headDestroys && tag == "SNOWMAN_HEAD") || (mForceReceived >= forceLimit)){
+		if((headDestroys && name == "SNOWMAN_HEAD") || (mForceReceived >= forceLimit)){
 			GameManager.Instance.AddToScore(breakScore, collision.contacts[0].point);
             collider.enabled = false;
 			if (hitSound != null)
 			{
 				GameObject gameObj 	= Instantiate(Resources.Load("AudioOneShot")) as GameObject;
-				AudioOneShot x		= gameObj.GetComponent<AudioOneShot>();
-				x.PlayIt(hitSound, hitVol, 0.4f);
+				AudioOneShot sound	= gameObj.GetComponent<AudioOneShot>();
+				sound.PlayIt(hitSound, hitVol, 0.4f);
 			}
 			
 			if (hitEffectParticle != null)
@@ -91,8 +91,8 @@ public class PieceBreakApart : MonoBehaviour
 			if (hitSound != null)
 			{
 				GameObject gameObj 	= Instantiate(Resources.Load("AudioOneShot")) as GameObject;
-				AudioOneShot x		= gameObj.GetComponent<AudioOneShot>();
-				x.PlayIt(hitSound, hitVol, 0.4f);
+				AudioOneShot sound	= gameObj.GetComponent<AudioOneShot>();
+				sound.PlayIt(hitSound, hitVol, 0.4f);
 			}
 			
 			if (hitEffectParticle != null)

@@ -9,8 +9,8 @@ public class ResizeGUITexture : MonoBehaviour {
 		// In our case, we know the desktop resolution will be 800x600
 		// meaning that the native aspect ratio will be 1.33
 		
-		GUITexture currentText = GetComponent<GUITexture>();
-		currentText.pixelInset = new Rect(currentText.pixelInset.x*(Screen.width/800f), currentText.pixelInset.y*(Screen.height/600f), 
-										  currentText.pixelInset.width*(Screen.width/800f), currentText.pixelInset.height*(Screen.height/600f));
+		GUITexture currentTexture = GetComponent<GUITexture>();
+		currentTexture.pixelInset = new Rect(currentTexture.pixelInset.x*(Screen.width/800f), currentTexture.pixelInset.y*(Screen.height/600f), 
+										     currentTexture.pixelInset.width*(Screen.width/800f), currentTexture.pixelInset.height*(Screen.height/600f));
 	}
 }

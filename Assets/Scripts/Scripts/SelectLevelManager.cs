@@ -21,11 +21,11 @@ public class SelectLevelManager : MonoBehaviour
 	
 	void Update()
 	{
-		float newPose = Mathf.Lerp(transform.localPosition.x, targetPosition.x, Time.deltaTime*5);
-		if(Mathf.Abs(transform.localPosition.x - newPose) > 0)
+		float newPosX = Mathf.Lerp(transform.localPosition.x, targetPosition.x, Time.deltaTime*5);
+		if(Mathf.Abs(transform.localPosition.x - newPosX) > 0)
 		{
 			isMoving = true;
-			transform.localPosition = new Vector3(newPose, transform.localPosition.y, transform.localPosition.z);
+			transform.localPosition = new Vector3(newPosX, transform.localPosition.y, transform.localPosition.z);
 		}
 		else
 		{

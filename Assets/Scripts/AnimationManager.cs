@@ -140,8 +140,7 @@ public class AnimationManager : MonoBehaviour
 	
 	public string PlayRandomAnimation()
 	{
-		int randomIndex = 0;
-		randomIndex = Random.Range(0, endAnimations.Length);
+		int randomIndex = Random.Range(0, endAnimations.Length);
 		PlayAnimation(endAnimations[randomIndex]);
 		return endAnimations[randomIndex];
 	}

@@ -37,7 +37,7 @@ public class Baseball : Projectile
 			float angle      = Mathf.Atan2(velocity.y, velocity.x);
 			
 			// Find the normal to the right
-			angle -= (float) Mathf.PI/4;
+			angle -= Mathf.PI/4;
 			float childBallAngle    = childBallOffset*(Mathf.PI)/180;
 			
 			// Calculate the first new velocity

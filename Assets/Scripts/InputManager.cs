@@ -50,7 +50,7 @@ public class InputManager : MonoBehaviour
 
     #region Private variables
     private Vector3 mProjectileLaunchPos = Vector3.zero;    // Where to launch the object from (like a slingshot)
-    private int projectilesLeft = 0;            // How many extra shot sounds have been played at the end of the level
+    private int extraShotSoundsPlayed = 0;      // How many extra shot sounds have been played at the end of the level
     private Camera mainCamera;                  // The camera to use to take input from
     private ParticleTrail mParticleTrailScript; // The particle trailblazing for projectiles
     private bool mIsDrawing;                    // Whether the player is drawing or not
@@ -939,22 +939,22 @@ public class InputManager : MonoBehaviour
             {
                 GameManager.Instance.AddToScore(10000, projectileShells[mShellIndex].transform.position + Vector3.up * 5);
 
-                if (extraBallSFX1 != null && projectilesLeft == 0)
+                if (extraBallSFX1 != null && extraShotSoundsPlayed == 0)
                 {
                     AudioSource.PlayClipAtPoint(extraBallSFX1, transform.position, endVol);
-                    projectilesLeft++;
+                    extraShotSoundsPlayed++;
                 }
-                else if (extraBallSFX2 != null && projectilesLeft == 1)
+                else if (extraBallSFX2 != null && extraShotSoundsPlayed == 1)
                 {
                     AudioSource.PlayClipAtPoint(extraBallSFX2, transform.position, endVol);
-                    projectilesLeft++;
+                    extraShotSoundsPlayed++;
                 }
-                else if (extraBallSFX3 != null && projectilesLeft == 2)
+                else if (extraBallSFX3 != null && extraShotSoundsPlayed == 2)
                 {
                     AudioSource.PlayClipAtPoint(extraBallSFX3, transform.position, endVol);
-                    projectilesLeft++;
+                    extraShotSoundsPlayed++;
                 }
-                else if (extraBallSFX4 != null && projectilesLeft == 3)
+                else if (extraBallSFX4 != null && extraShotSoundsPlayed == 3)
                 {
                     AudioSource.PlayClipAtPoint(extraBallSFX4, transform.position, endVol);
                 }
@@ -971,9 +971,7 @@ public class InputManager : MonoBehaviour
 
     public bool endAnimationDone()
     {
-        bool done = mAnimationManager.mAnimations[endAnimationName].time > mAnimationManager.mAnimations[endAnimationName].length + 0.5f;
-
-        return done;
+        return mAnimationManager.mAnimations[endAnimationName].time > mAnimationManager.mAnimations[endAnimationName].length + 0.5f;
     }
     #endregion
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 6: each ball thrown from Level_1's catapult, its ability set off by a click in flight.
+// Each ball thrown from Level_1's catapult, its ability set off by a click in flight.
 public class BallTests
 {
 	static readonly Vector3 Pull = Level.Hinge + new Vector3(-10, -8, 0);

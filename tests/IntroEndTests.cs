@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 19 and 20: the intro cutscene and the end game screens.
+// The intro cutscene and the end game screens.
 public class IntroEndTests
 {
 	static GameObject Find(string name) { return GameObject.Find(name); }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 10-13: pause, help, leaving a level and the next level, in the example's Level_1 scene.
+// Pause, help, leaving a level and the next level, in the example's Level_1 scene.
 public class LevelMenuTests
 {
 	static UIManager Ready(string level = "Level_1")

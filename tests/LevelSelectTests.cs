@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 17 and 18: the level cards with their top scores, and the older paged level select.
+// The level cards with their top scores, and the older paged level select.
 public class LevelSelectTests
 {
 	static GameObject Find(string name) { return GameObject.Find(name); }

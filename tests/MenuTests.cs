@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 14-16: the main menu, sound on and off, and resetting the high scores.
+// The main menu, sound on and off, and resetting the high scores.
 public class MenuTests
 {
 	static GameObject Find(string name) { return GameObject.Find(name); }

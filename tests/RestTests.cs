@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 9: what holds a level open while it moves, and the scripts that react to hits.
+// What holds a level open while it moves, and the scripts that react to hits.
 public class RestTests
 {
 	static Rigidbody Moving<T>(string name, Vector3 velocity) where T : Component

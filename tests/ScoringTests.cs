@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 5's rules: what each hit is worth, in Level_1 with footballs sent straight at their targets.
+// The scoring rules: what each hit is worth, in Level_1 with footballs sent straight at their targets.
 public class ScoringTests
 {
 	static Transform Shoot(Vector3 from, Vector3 velocity)

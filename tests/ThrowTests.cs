@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2-5, 7 and 8: a Level_1 played through the example's scene and the player's input.
+// A Level_1 played through the example's scene and the player's input.
 public class ThrowTests
 {
 	static readonly Vector3 Beheads = Level.Hinge + new Vector3(-10, -8, 0);

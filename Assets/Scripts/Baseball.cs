@@ -38,7 +38,7 @@ public class Baseball : Projectile
 			
 			// Find the normal to the right
 			angle -= Mathf.PI/4;
-			float childBallAngle    = childBallOffset*(Mathf.PI)/180;
+			float childBallAngle    = childBallOffset*Mathf.Deg2Rad;
 			
 			// Calculate the first new velocity
 			Vector3 newVelocity     = new Vector3((Mathf.Cos(angle+childBallAngle) * speed) - (Mathf.Sin(angle+childBallAngle) * speed),

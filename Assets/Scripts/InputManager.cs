@@ -542,7 +542,7 @@ public class InputManager : MonoBehaviour
                             {
                                 // The dot product of the launcher vs the direction it's pointing will tell me the angle of the vectors
                                 float armAngleCos = Vector3.Dot(vLine.normalized, (mCatapultHinge - new Vector3(0, mCatapultHinge.y, mCatapultHinge.z)).normalized);
-                                float armAngle = Mathf.Acos(armAngleCos) * 180 / Mathf.PI;
+                                float armAngle = Mathf.Acos(armAngleCos) * Mathf.Rad2Deg;
                                 projectileShells[mShellIndex].GetComponent<ProjectileShell>().AdjustRotation(armAngle);
                             }
                             else
